@@ -1,0 +1,13 @@
+public enum XBOMB_TYPE
+{
+	NONE = -1,
+	NORMAL,
+	BIG,
+	SUPER,
+	MEGA,
+	GIGA,
+	LINE,
+	SCATTER,
+	RADAR,
+	MAX,
+}

@@ -1,0 +1,11 @@
+public enum XSHIP_TYPE
+{
+	NONE = -1,
+	SUBMARINE,
+	SMALL,
+	MEDIUM,
+	LARGE,
+	MOTHER,
+	BOSS,
+	MAX,
+}
