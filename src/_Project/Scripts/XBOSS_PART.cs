@@ -1,0 +1,10 @@
+public enum XBOSS_PART
+{
+	NONE,
+	INVISIBLE,
+	MAIN,
+	SUB0,
+	SUB1,
+	ROADV,
+	ROADH,
+}
