@@ -24,6 +24,16 @@ public static class Program
 	public static void RegisterScenes()
 	{
 		Register("Logo", typeof(XLogoManager), "SpriteManager_Logo", "SpriteManager_HourGlass", "SpriteManager_ScreenFade", "SpriteManager_Misc");
+		Register("Title", typeof(XTitleManager), "SpriteManager_Background0", "SpriteManager_Background1", "SpriteManager_Title",
+			"SpriteManager_TitleGlow", "SpriteManager_Particle0", "SpriteManager_Particle1", "SpriteManager_OverlayParticle",
+			"SpriteManager_OverlayFade", "SpriteManager_OverlayHUD", "SpriteManager_OverlayAbout", "SpriteManager_StopSign",
+			"SpriteManager_ProgressBar", "SpriteManager_HourGlass", "SpriteManager_ScreenFade", "SpriteManager_Misc");
+		Register("Game", typeof(XGameManager), "SpriteManager_Background", "SpriteManager_WaterBase", "SpriteManager_WaterSurface",
+			"SpriteManager_Static", "SpriteManager_Highlight", "SpriteManager_Bomb", "SpriteManager_Particle0", "SpriteManager_Particle1",
+			"SpriteManager_HUD", "SpriteManager_HUDNumber", "SpriteManager_Ad", "SpriteManager_OverlayFade", "SpriteManager_OverlayHUD",
+			"SpriteManager_OverlayIcon", "SpriteManager_OverlayNumber", "SpriteManager_OverlayParticle", "SpriteManager_OverlayPicComp",
+			"SpriteManager_OverlayPicSub", "SpriteManager_OverlayTutorial", "SpriteManager_OverlayAd", "SpriteManager_HourGlass",
+			"SpriteManager_ScreenFade", "SpriteManager_Misc");
 	}
 
 	static void Register(string scene, Type manager, params string[] layers)

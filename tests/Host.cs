@@ -1,6 +1,7 @@
 // Runs the game as the console player does, with its scenes, and hands back what it printed.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,7 @@ static class Host
 	{
 		File.Delete(PlayerPrefs.FILE);
 		XGlobal.m_bInitialized = false;
+		typeof(PlayGameServices).GetField("s_signedIn", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
 	// From the start: the logo scene, then the commands.
@@ -51,5 +53,17 @@ static class Host
 	public static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	// A private field of the game's own objects, to see what the screen shows.
+	public static T Field<T>(object obj, string name)
+	{
+		for (Type type = obj.GetType(); type != null; type = type.BaseType)
+		{
+			FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+			if (field != null)
+				return (T)field.GetValue(obj);
+		}
+		throw new MissingFieldException(obj.GetType().Name, name);
 	}
 }

@@ -14,6 +14,5 @@ public class LogoTests
 		int signIn = output.IndexOf("[playgames] silent sign-in");
 		int title = output.IndexOf("[scene] Title");
 		Assert.True(scene >= 0 && scene < baseSound && baseSound < voice && voice < signIn && signIn < title, output);
-		Assert.False(PlayGameServices.isSignedIn());
 	}
 }

@@ -9,6 +9,26 @@ using System;
 
 public class XGameManager : JSceneManager 
 {
+	//States, in the order the state functions dispatch them (SetState takes an int)
+	public static class STATE
+	{
+		public const int FADE_IN = 0;
+		public const int FADE_OUT = 1;
+		public const int GAME_START = 2;
+		public const int LEVEL_START = 3;
+		public const int SELECT = 4;
+		public const int FIRE = 5;
+		public const int RADAR = 6;
+		public const int SUBMARINE = 7;
+		public const int LEVEL_COMPLETE = 8;
+		public const int WORLD_COMPLETE = 9;
+		public const int GAME_OVER = 10;
+		public const int QUIT = 11;
+		public const int TUTORIAL = 12;
+		public const int MYOWN_AD = 13;
+		public const int DEBUG = 14;
+	}
+	
 	//Member variables
 	XHUDManager    m_hudManager = null;
 	XGridManager   m_gridManager = null;
@@ -350,7 +370,7 @@ public class XGameManager : JSceneManager
 			}
 			
 			//Init bonus bombs
-			for(int ti=0; ti<(int)XBOMB_TYPE.NUM; ti++) {
+			for(int ti=0; ti<(int)XBOMB_TYPE.MAX; ti++) {
 				int supplyCount = XGlobal.GetBonusBombCount( XGlobal.m_rank, ti, true );
 				m_hudManager.IncreaseBombCount( (XBOMB_TYPE)ti, supplyCount );
 			}
@@ -420,7 +440,7 @@ public class XGameManager : JSceneManager
 				m_hudManager.SetupShipIcons();
 				
 				//Initialize bombs
-				for(int ti=0; ti<(int)XBOMB_TYPE.NUM; ti++) {
+				for(int ti=0; ti<(int)XBOMB_TYPE.MAX; ti++) {
 					m_hudManager.IncreaseBombCount( (XBOMB_TYPE)ti, levelInfo.m_bombSupplyCount[ti] );
 				}
 				m_hudManager.RearrangeBombIcons();
@@ -479,7 +499,7 @@ public class XGameManager : JSceneManager
 		if( selectedBombCount > 0 )
 		{
 			//Check ship selection
-			if( selectedBombType == XBOMB_TYPE.BASIC ) {
+			if( selectedBombType == XBOMB_TYPE.NORMAL ) {
 				ProcessInput_HighlightNormal();
 			}else if( selectedBombType == XBOMB_TYPE.LINE ) {
 				 ProcessInput_HighlightLine();
@@ -505,7 +525,7 @@ public class XGameManager : JSceneManager
 				SetState( STATE.FIRE );
 			}
 		}else if( m_hudManager.GetButtonMenu().IsClicked() ||
-				  Input.GetKeyDown(KeyCode.Escape) ){
+				  UnityEngine.Input.GetKeyDown(KeyCode.Escape) ){
 			SetState( STATE.QUIT );
 		}else if( XGlobal.DEBUG && m_buttonTest.IsClicked() == true ) {
 			SetState( STATE.DEBUG );
@@ -600,7 +620,7 @@ public class XGameManager : JSceneManager
 		{
 			//Initialize bonus bombs
 			XLevelInfo levelInfo = XGlobal.GetLevelInfo( XGlobal.m_world, XGlobal.m_level );
-			for(int ti=0; ti<(int)XBOMB_TYPE.NUM; ti++) {
+			for(int ti=0; ti<(int)XBOMB_TYPE.MAX; ti++) {
 				m_hudManager.IncreaseBombCount( (XBOMB_TYPE)ti, levelInfo.m_bombHiddenCount[ti] );
 			}
 			m_hudManager.RearrangeBombIcons();

@@ -162,7 +162,7 @@ public class XTitleManager : JSceneManager {
 	}
 	private void StateUpdate_Menu( float deltaTime ) {
 		if( m_overlayManager.State == XTitleOverlayManager.STATE.PLAY_MENU &&
-			m_overlayManager.SubState == (int)XOverlayPlayMenu.SUBSTATE.FADEOUT_PLAY ) {
+			m_overlayManager.SubState == XTitleOverlayManager.SUBSTATE.NONE ) {
 			SetState( 1 );
 		}
 	}

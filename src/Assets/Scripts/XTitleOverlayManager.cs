@@ -1130,11 +1130,11 @@ public class XTitleOverlayManager {
 		{
 			m_buttonRankingList[i].SetPos( screenPos );
 			m_buttonRankingList[i].Show( true );
-			m_buttonRankingList[i].Update( deltaTime );
 			if ( i == 0 )	m_buttonRankingList[i].ShiftPos( 0,    78 );
 			if ( i == 1 )	m_buttonRankingList[i].ShiftPos( -200, -115 );
 			if ( i == 2 )	m_buttonRankingList[i].ShiftPos( 0,    -115 );
 			if ( i == 3 )	m_buttonRankingList[i].ShiftPos( 200,  -115 );
+			m_buttonRankingList[i].Update( deltaTime );
 			
 			m_buttonTextRankingList[i].SetPos( m_buttonRankingList[i].GetPos() );
 			m_buttonTextRankingList[i].Show( true );

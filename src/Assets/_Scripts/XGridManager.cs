@@ -536,6 +536,8 @@ public class XGridManager
 			m_spriteListNU.Add( spriteBase );
 		}
 		
+		// Corners
+		{
 		// UL
 		XGridInfo gridInfoLU	= GetGridInfoAt( ConvertGridPosToIndex(0, 0) );
 		float posX				= gridInfoLU.m_worldPosCenter.x - m_gridSize;
@@ -583,6 +585,7 @@ public class XGridManager
 		spriteBaseRD.SetPos( new Vector3(posX, posY) );
 		spriteBaseRD.DoTransform();
 		m_spriteListNU.Add( spriteBaseRD );
+		}
 	}
 	
 	private void BuildShipSprites( int[] levelShipCount, XBOSS_TYPE bossType )

@@ -108,7 +108,7 @@ public class XHUDManager
 		for(int i=0; i<(int)XSHIP_TYPE.MAX; i++)
 		{
 			m_shipCount[i] = m_gameManager.GridManager.GetShipCreatedCount((XSHIP_TYPE)i);
-			if(i != (int)XSHIP_TYPE.NORMAL && m_shipCount[i] > 0)
+			if(i != (int)XSHIP_TYPE.SUBMARINE && m_shipCount[i] > 0)
 			{
 				totalWidth += m_shipIconList[i].VisualWidth;
 				validatedShipCount++;
@@ -138,7 +138,7 @@ public class XHUDManager
 		float posX = -totalWidth * 0.5f;
 		for(int i=0; i<(int)XSHIP_TYPE.MAX; i++)
 		{
-			if(i != (int)XSHIP_TYPE.NORMAL && m_shipCount[i] > 0)
+			if(i != (int)XSHIP_TYPE.SUBMARINE && m_shipCount[i] > 0)
 			{
 				posX += m_shipIconList[i].VisualWidth * 0.5f;
 				
@@ -240,7 +240,7 @@ public class XHUDManager
 		int total = 0;
 		for(int i=0; i<(int)XSHIP_TYPE.MAX; i++)
 		{
-			if(i != (int)XSHIP_TYPE.NORMAL)
+			if(i != (int)XSHIP_TYPE.SUBMARINE)
 			{
 				total += m_shipCount[i];
 			}

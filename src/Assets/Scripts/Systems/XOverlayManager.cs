@@ -2664,7 +2664,7 @@ public class XOverlayManager
 	 */
 	private void	StateExit_Award()
 	{
-		int medalBonusType		= (int)( XBOMB_TYPE.DIRT_CLOUD );
+		int medalBonusType		= (int)( XBOMB_TYPE.RADAR );
 	
 		// 受賞表示を非表示にする
 		m_spriteTextAward.Show( false );
@@ -2704,7 +2704,7 @@ public class XOverlayManager
 	 */
 	private void	StateUpdate_Award( float deltaTime )
 	{
-		int medalBonusType		= (int)( XBOMB_TYPE.DIRT_CLOUD );
+		int medalBonusType		= (int)( XBOMB_TYPE.RADAR );
 	
 		// デフォルトのフェード画面の位置
 		Vector2	fadePos				= m_spriteFade.GetPos();
@@ -5107,7 +5107,7 @@ public class XOverlayManager
 		float displayWidth		= 0.0f;
 
 		// ダーティクラウド
-		int a					= (int)XBOMB_TYPE.DIRT_CLOUD;
+		int a					= (int)XBOMB_TYPE.RADAR;
 		
 		// 武器のスプライトの横幅を足す
 		displayWidth			+= m_spriteBombList[a].VisualWidth;

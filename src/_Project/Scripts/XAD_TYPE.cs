@@ -1,0 +1,5 @@
+public enum XAD_TYPE
+{
+	NONE,
+	ADMOB,
+}
