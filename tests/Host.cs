@@ -1,5 +1,6 @@
 // Runs the game as the console player does, with its scenes, and hands back what it printed.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -65,5 +66,71 @@ static class Host
 				return (T)field.GetValue(obj);
 		}
 		throw new MissingFieldException(obj.GetType().Name, name);
+	}
+
+	// Runs frames until the condition holds; false if it does not within the time.
+	public static bool RunUntil(Func<bool> condition, float maxSeconds)
+	{
+		for (int frame = (int)(maxSeconds * 60); frame > 0 && !EngineHost.Ended; frame--)
+		{
+			if (condition())
+				return true;
+			EngineHost.RunFrame();
+		}
+		return condition();
+	}
+
+	// From a new install through the title to the world's first mission, its start screens passed and the tutorial
+	// seen, ready to fire.
+	public static string StartMission(int world)
+	{
+		NewInstall();
+		XGlobal.Initialize();
+		XGlobal.m_bTutorial = 0;
+		XGlobal.m_worldUnlocked[world] = 1;
+		string output = Play("wait 8.5\ntap 320 520\nwait 1\ntap 320 " + (700 - 191 * world) + "\nwait 2\n");
+		output += SkipToSelect();
+		return output;
+	}
+
+	// Passes the overlays (Escape) until the player may select and fire.
+	public static string SkipToSelect()
+	{
+		return Capture(() => RunUntil(() =>
+		{
+			if (Game.State == XGameManager.STATE.SELECT)
+				return true;
+			if (GameOverlay.SubState == XOverlayManager.SUBSTATE.WAIT_0 || GameOverlay.SubState == XOverlayManager.SUBSTATE.WAIT_1)
+				EngineHost.PressKey(KeyCode.Escape);
+			return false;
+		}, 30));
+	}
+
+	public static XGameManager Game
+	{
+		get { return Find<XGameManager>("XGameManager"); }
+	}
+
+	public static XOverlayManager GameOverlay
+	{
+		get { return Field<XOverlayManager>(Game, "m_overlayManager"); }
+	}
+
+	public static List<XGridInfo> Grid()
+	{
+		return Field<List<XGridInfo>>(Game.GridManager, "m_gridInfoList");
+	}
+
+	// The pixel at the cell's centre, as "X Y"
+	public static string At(XGridInfo cell)
+	{
+		return (int)(cell.m_worldPosCenter.x + 320) + " " + (int)(cell.m_worldPosCenter.y + 480);
+	}
+
+	// A double tap on the cell drops the selected bomb there; runs until the player may fire again or the mission ends.
+	public static string FireAt(XGridInfo cell)
+	{
+		string output = Continue("tap " + At(cell) + "\ntap " + At(cell) + "\n");
+		return output + Capture(() => RunUntil(() => Game.State != XGameManager.STATE.FIRE, 10));
 	}
 }
