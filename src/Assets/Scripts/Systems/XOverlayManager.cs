@@ -2121,6 +2121,9 @@ public class XOverlayManager
 		int a;
 		for ( a = 0; a < (int)XBOMB_TYPE.MAX; a++ )
 		{
+			// 加点表示をリセット（前のステートの数字を残さない）
+			m_numDispGeneric[a + 1].SetNumber( 0 );
+
 			// 残数表示
 			if ( m_gameManager.HUDManager.GetBombCount((XBOMB_TYPE)a) > 0 )
 			{
