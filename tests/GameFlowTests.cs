@@ -35,21 +35,15 @@ public class GameFlowTests
 		return Host.Field<XTitleOverlayManager>(Host.Find<XTitleManager>("XTitleManager"), "m_overlayManager");
 	}
 
-	static string Text(JTextDisplay display)
-	{
-		return new string(Host.Field<List<char>>(display, "m_text").ToArray()).Trim('\0');
-	}
-
 	// A new install with some games played (and ads removed or not), through the title to the first mission, ready to
 	// fire.
 	static string StartMission(int gamesPlayed, bool adsRemoved = false)
 	{
-		Host.NewInstall();
-		XGlobal.Initialize();
-		XGlobal.m_bTutorial = 0;
-		XGlobal.m_numGamesPlayed[0] = gamesPlayed;
-		XGlobal.m_bRemoveAdsPurchased = adsRemoved;
-		return Host.Play(TO_MENU + PLAY + WORLD_1) + Host.SkipToSelect();
+		return Host.StartMission(0, 0, () =>
+		{
+			XGlobal.m_numGamesPlayed[0] = gamesPlayed;
+			XGlobal.m_bRemoveAdsPurchased = adsRemoved;
+		});
 	}
 
 	// Passes the start screens (Escape) until the player may fire or the tutorial is up.
@@ -214,7 +208,7 @@ public class GameFlowTests
 		Assert.True(Host.Field<JSpriteButton[]>(TitleOverlay(), "m_buttonWorldList")[1].IsEnabled());
 		Host.Continue(BACK + STATS);
 		XStatsScreen stats = Host.Field<XStatsScreen>(TitleOverlay(), "m_screenStats");
-		Assert.Equal("PETTY OFFICER", Text(Host.Field<JTextDisplay>(stats, "m_textRankName")));
+		Assert.Equal("PETTY OFFICER", Host.Text(Host.Field<JTextDisplay>(stats, "m_textRankName")));
 		JNumberDisplay[,] table = Host.Field<JNumberDisplay[,]>(stats, "m_numDispStats");
 		Assert.Equal(XGlobal.m_highScore[0], table[0, 0].GetNumber());
 		Assert.Equal(2, table[1, 0].GetNumber());
@@ -232,7 +226,7 @@ public class GameFlowTests
 			Host.StartMission(0);
 			JNumberDisplay fps = Host.Field<JNumberDisplay>(Host.Game, "m_numDispFPS");
 			Assert.InRange(Host.Game.FPS, 55, 60);
-			Assert.Equal(Host.Game.FPS.ToString(), Text(fps));
+			Assert.Equal(Host.Game.FPS.ToString(), Host.Text(fps));
 			Assert.Equal(2, Host.Field<List<JSpriteChar>>(fps, "m_spriteList").Count(c => c.IsShown()));
 			Assert.True(Host.Field<XSpriteTestButton>(Host.Game, "m_buttonTest").IsShown());
 

@@ -80,17 +80,21 @@ static class Host
 		return condition();
 	}
 
-	// From a new install through the title to the world's first mission, its start screens passed and the tutorial
-	// seen, ready to fire.
-	public static string StartMission(int world)
+	// From a new install through the title into the world's mission (the first, or the level given, set once the scene
+	// has started as XGameManager.Start resets it), its start screens passed and the tutorial seen, ready to fire;
+	// setup runs before the title.
+	public static string StartMission(int world, int level = 0, Action setup = null)
 	{
 		NewInstall();
 		XGlobal.Initialize();
 		XGlobal.m_bTutorial = 0;
 		XGlobal.m_worldUnlocked[world] = 1;
+		if (setup != null)
+			setup();
 		string output = Play("wait 8.5\ntap 320 520\nwait 1\ntap 320 " + (700 - 191 * world) + "\nwait 2\n");
-		output += SkipToSelect();
-		return output;
+		Assert.Equal(XGameManager.STATE.FADE_IN, Game.State);
+		XGlobal.m_level = level;
+		return output + SkipToSelect();
 	}
 
 	// Passes the overlays (Escape) until the player may select and fire.
@@ -119,6 +123,12 @@ static class Host
 	public static List<XGridInfo> Grid()
 	{
 		return Field<List<XGridInfo>>(Game.GridManager, "m_gridInfoList");
+	}
+
+	// What a text display holds
+	public static string Text(JTextDisplay display)
+	{
+		return new string(Field<List<char>>(display, "m_text").ToArray()).Trim('\0');
 	}
 
 	// The pixel at the cell's centre, as "X Y"

@@ -5,26 +5,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Radar, the hidden submarine, mission and world complete and the boss fortress, played from the title. A mission
-// other than the first is reached by setting XGlobal.m_level once the mission scene has started (XGameManager.Start
-// resets it), before LEVEL_START reads it.
+// Radar, the hidden submarine, mission and world complete and the boss fortress, played from the title.
 public class MissionTests
 {
-	// A new install through the title into the world's mission, ready to fire; setup runs before the title.
-	static string StartAt(int world, int level, Action setup = null)
-	{
-		Host.NewInstall();
-		XGlobal.Initialize();
-		XGlobal.m_bTutorial = 0;
-		XGlobal.m_worldUnlocked[world] = 1;
-		if (setup != null)
-			setup();
-		string output = Host.Play("wait 8.5\ntap 320 520\nwait 1\ntap 320 " + (700 - 191 * world) + "\nwait 2\n");
-		Assert.Equal(XGameManager.STATE.FADE_IN, Host.Game.State);
-		XGlobal.m_level = level;
-		return output + Host.SkipToSelect();
-	}
-
 	static string Tap(JSprite sprite)
 	{
 		return Host.Continue("tap " + (int)(sprite.GetPos().x + 320) + " " + (int)(sprite.GetPos().y + 480) + "\nwait 0.5\n");
@@ -82,11 +65,6 @@ public class MissionTests
 		return Host.Continue("key Escape\nwait 0.1\n");
 	}
 
-	static string Text(JTextDisplay text)
-	{
-		return new string(Host.Field<List<char>>(text, "m_text").ToArray()).TrimEnd('\0');
-	}
-
 	static bool Shown(JTextDisplay text)
 	{
 		return Host.Field<bool>(text, "m_bShown");
@@ -106,7 +84,7 @@ public class MissionTests
 	public void RadarSweepPingsEveryShipCellTwiceThenReturnsToSelect()
 	{
 		// A medal brings a radar to each game
-		StartAt(0, 1, () => XGlobal.m_medalAwarded[0] = 1);
+		Host.StartMission(0, 1, () => XGlobal.m_medalAwarded[0] = 1);
 		XHUDManager hud = Host.Game.HUDManager;
 		Assert.Equal(1, hud.GetBombCount(XBOMB_TYPE.RADAR));
 		int normal = hud.GetBombCount(XBOMB_TYPE.NORMAL);
@@ -132,7 +110,7 @@ public class MissionTests
 	[Fact]
 	public void SinkingTheHiddenSubmarineSeizesItsWeaponsAndPaysItsBonus()
 	{
-		StartAt(0, 1);
+		Host.StartMission(0, 1);
 		XHUDManager hud = Host.Game.HUDManager;
 		XLevelInfo level = XGlobal.GetLevelInfo(0, 1);
 		Assert.Equal(0, hud.GetBombCount(XBOMB_TYPE.SUPER));
@@ -159,7 +137,7 @@ public class MissionTests
 		Assert.True(Host.RunUntil(() => Host.GameOverlay.State == XOverlayManager.STATE.LEVEL_COMPLETE_1, 20));
 		int score = XGlobal.Score;
 		WaitFor(XOverlayManager.STATE.LEVEL_COMPLETE_1);
-		Assert.Equal("SUBMARINE BONUS:", Text(Texts()[3]));
+		Assert.Equal("SUBMARINE BONUS:", Host.Text(Texts()[3]));
 		Assert.True(Shown(Texts()[3]));
 		Assert.Equal(6 * 50, XGlobal.SubmarineBonus(0, 1));
 		Assert.Equal(XGlobal.SubmarineBonus(0, 1), Numbers()[1].GetNumber());
@@ -169,7 +147,7 @@ public class MissionTests
 	[Fact]
 	public void MissionCompleteAddsTheHitRateBonusAndTheNextMissionStarts()
 	{
-		StartAt(0, 0);
+		Host.StartMission(0, 0);
 		XHUDManager hud = Host.Game.HUDManager;
 		int shipCells = Cells(c => c.ShipType != XSHIP_TYPE.NONE).Count;
 		Host.FireAt(Cells(c => c.ShipType == XSHIP_TYPE.NONE)[0]);
@@ -183,7 +161,7 @@ public class MissionTests
 		Assert.True(Host.RunUntil(() => Host.GameOverlay.State == XOverlayManager.STATE.LEVEL_COMPLETE_1, 20));
 		int score = XGlobal.Score;
 		WaitFor(XOverlayManager.STATE.LEVEL_COMPLETE_1);
-		Assert.Equal(hitRate.ToString("F1") + "%", Text(Texts()[1]));
+		Assert.Equal(hitRate.ToString("F1") + "%", Host.Text(Texts()[1]));
 		Assert.Equal(XGlobal.BombHitRateBonus(hitRate), Numbers()[0].GetNumber());
 		Assert.Equal(score + (int)Numbers()[0].GetNumber(), XGlobal.Score);
 		Assert.False(Shown(Texts()[3]));
@@ -204,7 +182,7 @@ public class MissionTests
 	public void BossFortressIsPlacedHitsScoreAndSinkingItCompletesTheMission()
 	{
 		// World 2's first fortress (mission 7): the world goes on after it
-		StartAt(1, 6);
+		Host.StartMission(1, 6);
 		XLevelInfo level = XGlobal.GetLevelInfo(1, 6);
 		Assert.Equal(XBOSS_TYPE.CAMPAIGN2A, level.m_bossType);
 		XShip boss = Host.Field<List<XShip>>(Host.Game.GridManager, "m_shipList").Single();
@@ -239,7 +217,7 @@ public class MissionTests
 	public void WorldCompleteCongratulatesRanksUpAwardsTheMedalUnlocksTheNextWorldAndTheTitleShowsThem()
 	{
 		// 25 ships sunk before: the fortress's 10 make rank 1 (30)
-		StartAt(0, 9, () => XGlobal.m_numShipsSunk[0] = 25);
+		Host.StartMission(0, 9, () => XGlobal.m_numShipsSunk[0] = 25);
 		FireAtAll(XSHIP_TYPE.BOSS);
 		XHUDManager hud = Host.Game.HUDManager;
 		int normal = hud.GetBombCount(XBOMB_TYPE.NORMAL);
@@ -250,9 +228,9 @@ public class MissionTests
 
 		WaitFor(XOverlayManager.STATE.WORLD_COMPLETE);
 		Assert.Equal(XGameManager.STATE.WORLD_COMPLETE, Host.Game.State);
-		Assert.Equal("UNUSED WEAPON BONUS:", Text(Texts()[0]));
-		Assert.Equal("GRENADE *" + normal, Text(Texts()[1]));
-		Assert.Equal("BOMB *1", Text(Texts()[2]));
+		Assert.Equal("UNUSED WEAPON BONUS:", Host.Text(Texts()[0]));
+		Assert.Equal("GRENADE *" + normal, Host.Text(Texts()[1]));
+		Assert.Equal("BOMB *1", Host.Text(Texts()[2]));
 		int bonus = normal * XBombManager.GetBombBonus(XBOMB_TYPE.NORMAL) + XBombManager.GetBombBonus(XBOMB_TYPE.BIG);
 		Assert.Equal(score + bonus, XGlobal.Score);
 		Next();
@@ -265,7 +243,7 @@ public class MissionTests
 
 		WaitFor(XOverlayManager.STATE.RANK_UP);
 		Assert.Equal(1, XGlobal.m_rank);
-		Assert.Equal("LEADING SEAMAN", Text(Texts()[2]));
+		Assert.Equal("LEADING SEAMAN", Host.Text(Texts()[2]));
 		Next();
 
 		WaitFor(XOverlayManager.STATE.AWARD);
@@ -273,7 +251,7 @@ public class MissionTests
 		Next();
 
 		WaitFor(XOverlayManager.STATE.UNLOCKED);
-		Assert.Equal("CAMPAIGN2 IS NOW UNLOCKED.", Text(Texts()[0]));
+		Assert.Equal("CAMPAIGN2 IS NOW UNLOCKED.", Host.Text(Texts()[0]));
 		string output = Next() + Host.Continue("wait 6\n");
 		Assert.Contains("[scene] Title", output);
 
@@ -295,11 +273,11 @@ public class MissionTests
 	[Fact]
 	public void LastBombMissingIsGameOverButFindingTheSubmarineWithItPlaysOn()
 	{
-		StartAt(0, 0);
+		Host.StartMission(0, 0);
 		MissUntil(0);
 		Assert.Equal(XGameManager.STATE.GAME_OVER, Host.Game.State);
 
-		StartAt(0, 1);
+		Host.StartMission(0, 1);
 		List<XGridInfo> submarine = Cells(c => c.ShipType == XSHIP_TYPE.SUBMARINE);
 		Host.FireAt(submarine[0]);
 		MissUntil(1, XSHIP_TYPE.SUBMARINE);
@@ -315,7 +293,7 @@ public class MissionTests
 	[Fact]
 	public void LastBombSinkingTheFortressCompletesTheWorldWithNoUnusedWeaponBonus()
 	{
-		StartAt(0, 9);
+		Host.StartMission(0, 9);
 		MissUntil(Cells(c => c.ShipType == XSHIP_TYPE.BOSS).Count, XSHIP_TYPE.BOSS);
 		FireAtAll(XSHIP_TYPE.BOSS);
 		Assert.Equal(0, Host.Game.HUDManager.FindTotalBombCount());
@@ -335,7 +313,7 @@ public class MissionTests
 	[Fact]
 	public void ShipsAndFortressesFitTheGridApartAndTheirSpritesCoverTheirCells()
 	{
-		StartAt(0, 0);
+		Host.StartMission(0, 0);
 		XGridManager grid = Host.Game.GridManager;
 		for (int world = 0; world < XGlobal.NUM_WORLDS; world++)
 		{

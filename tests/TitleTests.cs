@@ -132,7 +132,7 @@ public class TitleTests
 	{
 		string output = Host.Play(TO_MENU + ABOUT + "tap 120 301\ntap 320 301\ntap 520 301\n");
 		JTextDisplay[] texts = Host.Field<JTextDisplay[]>(Overlay(), "m_textDispGeneric");
-		Assert.Equal("VERSION 1.1.0", new string(Host.Field<System.Collections.Generic.List<char>>(texts[0], "m_text").ToArray()).TrimEnd('\0'));
+		Assert.Equal("VERSION 1.1.0", Host.Text(texts[0]));
 		Assert.Contains("[url] " + XGlobal.URL_WEBSITE, output);
 		Assert.Contains("[url] " + XGlobal.URL_MOREGAMES_ANDROID, output);
 		Assert.Contains("[url] " + XGlobal.URL_FACEBOOK, output);
