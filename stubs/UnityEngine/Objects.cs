@@ -75,10 +75,6 @@ namespace UnityEngine
 				AddComponent(t);
 		}
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
