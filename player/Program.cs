@@ -64,39 +64,46 @@ public static class Program
 			string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				continue;
-			switch (words[0] + "/" + words.Length)
+			try
 			{
-			case "wait/2":
-				EngineHost.RunSeconds(Number(words[1]));
-				break;
-			case "tap/3":
-				Mouse(true, words);
-				EngineHost.RunSeconds(0.1f);
-				EngineHost.SetMouse(false, s_mouseX, s_mouseY);
-				EngineHost.RunSeconds(0.1f);
-				break;
-			case "press/3":
-			case "move/3":
-				Mouse(true, words);
-				EngineHost.RunFrame();
-				break;
-			case "release/1":
-				EngineHost.SetMouse(false, s_mouseX, s_mouseY);
-				EngineHost.RunFrame();
-				break;
-			case "key/2":
-				KeyCode key;
-				if (Enum.TryParse(words[1], out key))
+				switch (words[0] + "/" + words.Length)
 				{
-					EngineHost.PressKey(key);
+				case "wait/2":
+					EngineHost.RunSeconds(Number(words[1]));
+					break;
+				case "tap/3":
+					Mouse(true, words);
+					EngineHost.RunSeconds(0.1f);
+					EngineHost.SetMouse(false, s_mouseX, s_mouseY);
+					EngineHost.RunSeconds(0.1f);
+					break;
+				case "press/3":
+				case "move/3":
+					Mouse(true, words);
 					EngineHost.RunFrame();
+					break;
+				case "release/1":
+					EngineHost.SetMouse(false, s_mouseX, s_mouseY);
+					EngineHost.RunFrame();
+					break;
+				case "key/2":
+					KeyCode key;
+					if (Enum.TryParse(words[1], out key))
+					{
+						EngineHost.PressKey(key);
+						EngineHost.RunFrame();
+					}
+					else
+						Console.WriteLine("[player] unknown key: " + words[1]);
+					break;
+				default:
+					Console.WriteLine("[player] unknown command: " + line);
+					break;
 				}
-				else
-					Console.WriteLine("[player] unknown key: " + words[1]);
-				break;
-			default:
-				Console.WriteLine("[player] unknown command: " + line);
-				break;
+			}
+			catch (FormatException)
+			{
+				Console.WriteLine("[player] not a number: " + line);
 			}
 		}
 	}

@@ -15,4 +15,16 @@ public class LogoTests
 		int title = output.IndexOf("[scene] Title");
 		Assert.True(scene >= 0 && scene < baseSound && baseSound < voice && voice < signIn && signIn < title, output);
 	}
+
+	[Fact]
+	public void SameSoundAddedTwiceGetsItsOwnSource()
+	{
+		Host.NewInstall();
+		Host.Play("wait 0.1");
+		JAudioManager audio = Host.Find<XLogoManager>("XLogoManager").AudioManager;
+
+		int index = audio.AddSound("Sound/ZalnonixLogoBase");
+		Assert.Equal(2, index);
+		Assert.Equal(index, audio.FindAudioIndex("Sound/ZalnonixLogoBase"));
+	}
 }

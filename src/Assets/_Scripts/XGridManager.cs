@@ -635,7 +635,7 @@ public class XGridManager
 				}
 				
 				// If failed...
-				if( tryNum >= 100 )
+				if( !ship.IsSpotAvailable() )
 				{
 					JTools.Log( "Could not find a spot for the ship." ); 
 					ship.Destroy();

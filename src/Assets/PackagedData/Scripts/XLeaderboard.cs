@@ -109,8 +109,8 @@ public class XLeaderboard
 		GPGManager.authenticationSucceededEvent += authenticationSucceededEvent;
 		GPGManager.authenticationFailedEvent += authenticationFailedEvent;
 		GPGManager.userSignedOutEvent += userSignedOutEvent;
-		GPGManager.reloadDataForKeyFailedEvent -= reloadDataForKeyFailedEvent;
-		GPGManager.reloadDataForKeySucceededEvent -= reloadDataForKeySucceededEvent;
+		GPGManager.reloadDataForKeyFailedEvent += reloadDataForKeyFailedEvent;
+		GPGManager.reloadDataForKeySucceededEvent += reloadDataForKeySucceededEvent;
 		GPGManager.licenseCheckFailedEvent += licenseCheckFailedEvent;
 		GPGManager.profileImageLoadedAtPathEvent += profileImageLoadedAtPathEvent;
 		GPGManager.finishedSharingEvent += finishedSharingEvent;

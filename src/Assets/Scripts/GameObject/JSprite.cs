@@ -225,32 +225,32 @@ public class JSprite
 
 	public void SetSizeX(float sizeX)
 	{
-		SetSize (new Vector2(sizeX, m_sprite.m_height));
+		SetSize (new Vector2(sizeX, m_size.y));
 	}
 
 	public void SetSizeY(float sizeY)
 	{
-		SetSize(new Vector2(m_sprite.m_width, sizeY));
+		SetSize(new Vector2(m_size.x, sizeY));
 	}
 
 	public void ScaleSize(Vector2 scale)
 	{
-		SetSize(new Vector2(m_sprite.m_width * scale.x, m_sprite.m_height * scale.y));
+		SetSize(new Vector2(m_size.x * scale.x, m_size.y * scale.y));
 	}
 
 	public void ScaleSize(float scale)
 	{
-		SetSize(new Vector2(m_sprite.m_width * scale, m_sprite.m_height * scale));
+		SetSize(new Vector2(m_size.x * scale, m_size.y * scale));
 	}
 
 	public void ScaleSizeX(float scaleX)
 	{
-		SetSize (new Vector2(m_sprite.m_width * scaleX, m_sprite.m_height));
+		SetSize (new Vector2(m_size.x * scaleX, m_size.y));
 	}
 
 	public void ScaleSizeY(float scaleY)
 	{
-		SetSize(new Vector2(m_sprite.m_width, m_sprite.m_height * scaleY));
+		SetSize(new Vector2(m_size.x, m_size.y * scaleY));
 	}
 
 	public void SetScale(Vector2 scale)
@@ -628,15 +628,15 @@ public class JSprite
 	{
 		float posOffsetX = m_posOffset.x;
         if (m_alignH == HALIGN.LEFT)
-			posOffsetX += GetScaledSizeX() * 0.5f;
+			posOffsetX += m_size.x * 0.5f;
         else if (m_alignH == HALIGN.RIGHT)
-			posOffsetX -= GetScaledSizeX() * 0.5f;
+			posOffsetX -= m_size.x * 0.5f;
 
 		float posOffsetY = m_posOffset.y;
         if (m_alignV == VALIGN.BOTTOM)
-			posOffsetY += GetScaledSizeY() * 0.5f;
+			posOffsetY += m_size.y * 0.5f;
         else if (m_alignV == VALIGN.TOP)
-			posOffsetY -= GetScaledSizeY() * 0.5f;
+			posOffsetY -= m_size.y * 0.5f;
 
 		if(m_sprite.m_width == m_size.x &&
 		   m_sprite.m_height == m_size.y &&

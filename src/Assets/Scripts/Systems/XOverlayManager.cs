@@ -547,6 +547,13 @@ public class XOverlayManager
 			m_spriteShipList[c] = null;
 		}
 
+		// 船ラベルスプライトを破棄
+		for ( c = 0; c < m_spriteShipLabelList.Length; c++ )
+		{
+			m_spriteShipLabelList[c].Destroy();
+			m_spriteShipLabelList[c] = null;
+		}
+
 		// 数字表示ボムスプライトリストを破棄
 		int g;
 		for ( g = 0; g < m_numDispBombList.Length; g++ )

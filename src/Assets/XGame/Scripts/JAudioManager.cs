@@ -87,7 +87,7 @@ public class JAudioManager
 		{
 			int index = m_audioSourceList.Count;
 			m_audioSourceList.Add(audioSoruce);
-			m_audioClipNameDict.Add(audioFile, index);
+			m_audioClipNameDict[audioFile] = index;
 			return index;
 		}
 		else

@@ -46,6 +46,9 @@ public class XFadeManager
         }
         m_spriteFadeList.Clear();
 
+        m_spriteHourGlass.Destroy();
+        m_spriteHourGlass = null;
+
         m_layerHourGlassRef = null;
         m_layerScreenFadeRef = null;
     }

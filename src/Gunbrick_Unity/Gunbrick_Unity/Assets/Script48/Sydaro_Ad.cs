@@ -28,6 +28,7 @@ public class XAdManager
     public void ShowBanner()
     {
         m_adType = XAD_TYPE.ADMOB;
+        AdMobAndroidManager.failedToReceiveAdEvent -= Event_adViewFailedToReceiveAdEvent;
         AdMobAndroidManager.failedToReceiveAdEvent += Event_adViewFailedToReceiveAdEvent;
         AdMobAndroid.createBanner(XGlobal.ADMOB_UNIT_ID_ANDROID, AdMobAndroidAd.BANNER, AdMobAdPlacement.BOTTOM_CENTER);
     }
@@ -37,6 +38,7 @@ public class XAdManager
     {
         if (m_adType == XAD_TYPE.ADMOB)
         {
+            AdMobAndroidManager.failedToReceiveAdEvent -= Event_adViewFailedToReceiveAdEvent;
             AdMobAndroid.destroyBanner();
         }
     }
