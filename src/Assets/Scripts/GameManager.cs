@@ -1286,7 +1286,7 @@ public class XGameManager : JSceneManager
 		}
 	}
 	
-	XBOMB_TYPE GetTouchedBombIconIndex()
+	XBOMB_TYPE GetTouchedBombIconType()
 	{
 		if( m_input.Touched ) {
 			return m_hudManager.GetCollidedBombIconTypeAt( m_input.TouchPos );
@@ -1295,7 +1295,7 @@ public class XGameManager : JSceneManager
 	}
 	bool ProcessInput_BombSelection()
 	{
-		XBOMB_TYPE iconType = GetTouchedBombIconIndex();
+		XBOMB_TYPE iconType = GetTouchedBombIconType();
 		if( iconType != XBOMB_TYPE.NONE ) {
 			//Process select or use
 			bool selectChanged = m_hudManager.SelectBombIconType( iconType );

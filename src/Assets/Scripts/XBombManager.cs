@@ -180,19 +180,19 @@ public class XBombManager
             }
 
             //--Check if all the bombed girds are finished.
-            bool bGrid = true;
+            bool bAllGridsBombed = true;
             for (int i = 0; i < m_bombGridList.Count; i++)
             {
                 XGridInfo gridInfo = m_gameManager.GridManager.GetGridInfoAt(m_bombGridList[i]);
                 if (gridInfo.State != XGridInfo.STATE.BOMBED)
                 {
-                    bGrid = false;
+                    bAllGridsBombed = false;
                 }
             }
 
             if (doneCount == m_bombSpriteList.Count)
             {
-                if (bGrid)
+                if (bAllGridsBombed)
                 {
                     m_bFinished = true;
                 }

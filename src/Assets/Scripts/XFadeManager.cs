@@ -192,11 +192,11 @@ public class XFadeManager
             for (int j = 0; j < GRIDNUM_X; j++)
             {
                 float x = (posStartX + (j * gridWidth));
-                float z = (posStartY + (i * gridHeight));
+                float y = (posStartY + (i * gridHeight));
                 XSpriteFadeGrid spriteFade = new XSpriteFadeGrid(m_sceneManager);
                 spriteFade.Create();
                 spriteFade.SetSize(gridWidth, gridHeight);
-                spriteFade.SetPos(x, z);
+                spriteFade.SetPos(x, y);
                 spriteFade.DoTransform();
 
                 m_spriteFadeList.Add(spriteFade);
@@ -298,10 +298,10 @@ public class XSpriteFadeGrid : JSprite
         }
         else if (m_state == STATE.FADEIN)
         {
-            float alpha = m_localTime / m_fadeDuration;
-            float fadeAlpha = JTools.InterpolateLinear(1.0f, 0.0f, alpha);
+            float t = m_localTime / m_fadeDuration;
+            float fadeAlpha = JTools.InterpolateLinear(1.0f, 0.0f, t);
             SetAlpha(fadeAlpha);
-            if (alpha >= 1.0f)
+            if (t >= 1.0f)
             {
                 m_state = STATE.DONE;
             }
@@ -316,10 +316,10 @@ public class XSpriteFadeGrid : JSprite
         }
         else if (m_state == STATE.FADEOUT)
         {
-            float alpha = m_localTime / m_fadeDuration;
-            float fadeAlpha = JTools.InterpolateLinear(0.0f, 1.0f, alpha);
+            float t = m_localTime / m_fadeDuration;
+            float fadeAlpha = JTools.InterpolateLinear(0.0f, 1.0f, t);
             SetAlpha(fadeAlpha);
-            if (alpha >= 1.0f)
+            if (t >= 1.0f)
             {
                 m_state = STATE.DONE;
             }

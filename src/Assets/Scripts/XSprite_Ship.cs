@@ -428,22 +428,22 @@ public class XShip {
             minFireCountIndex = JTools.MinI( gridInfo.m_fireCountIndex, minFireCountIndex );
             maxFireCountIndex = JTools.MaxI( gridInfo.m_fireCountIndex, maxFireCountIndex );
         }
-        bool everyPlaceHit = true;
-        for( int levelIndex = minFireCountIndex; levelIndex <= maxFireCountIndex; levelIndex++ ) {
-            bool brokenLevel = false;
+        bool everyFireHit = true;
+        for( int fireCountIndex = minFireCountIndex; fireCountIndex <= maxFireCountIndex; fireCountIndex++ ) {
+            bool fireHitShip = false;
             for( int i = 0; i < m_occupiedOffsetList.Count; i++ ) {
                 XGridInfo gridInfo = m_gameManager.GridManager.GetGridInfoAt( GetOccupiedGridPos( i ) );
-                if( gridInfo.m_fireCountIndex == levelIndex ) {
-                    brokenLevel = true;
+                if( gridInfo.m_fireCountIndex == fireCountIndex ) {
+                    fireHitShip = true;
                     break;
                 }
             }
-            if( brokenLevel == false ) {
-                everyPlaceHit = false;
+            if( fireHitShip == false ) {
+                everyFireHit = false;
                 break;
             }
         }
-        if( everyPlaceHit ) {
+        if( everyFireHit ) {
             int bonus = XGlobal.PerfectHitBonus( m_occupiedOffsetList.Count );
             m_popupScore.SetPos( FindCenterPos() );
             m_popupScore.StartPerfectHit( bonus, 1.5f );

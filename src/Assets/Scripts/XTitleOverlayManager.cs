@@ -2162,10 +2162,10 @@ public class XTitleOverlayManager {
 		textDisp0.DoUpdateDisplay();
 		textDisp1.DoUpdateDisplay();
 		
-		float	totalWidth = ( textDisp0.GetDisplayWidth() +
+		float	halfTotalWidth = ( textDisp0.GetDisplayWidth() +
 							   textDisp1.GetDisplayWidth() + gap ) * 0.5f;
 		
-		textDisp0.SetPosOffsetX( -totalWidth + textDisp0.GetDisplayWidth() * 0.5f );
-		textDisp1.SetPosOffsetX(  totalWidth - textDisp1.GetDisplayWidth() * 0.5f );
+		textDisp0.SetPosOffsetX( -halfTotalWidth + textDisp0.GetDisplayWidth() * 0.5f );
+		textDisp1.SetPosOffsetX(  halfTotalWidth - textDisp1.GetDisplayWidth() * 0.5f );
 	}
 }

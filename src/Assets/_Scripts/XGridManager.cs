@@ -352,7 +352,7 @@ public class XGridManager
 	public float CalculateHitRate()
 	{
 		int totalBombedGrids = 0;
-		int totalInvader = 0;
+		int totalHitGrids = 0;
 		
 		for( int i = 0; i < m_gridInfoList.Count; i ++ )
 		{
@@ -361,7 +361,7 @@ public class XGridManager
 				totalBombedGrids ++;
 				if( m_gridInfoList[i].ShipType != XSHIP_TYPE.NONE )
 				{
-					totalInvader ++;
+					totalHitGrids ++;
 				}
 			}
 		}
@@ -371,7 +371,7 @@ public class XGridManager
 			return 0.0f;
 		}
 		
-		float hitRate = ((float)totalInvader/(float)totalBombedGrids)*100.0f;
+		float hitRate = ((float)totalHitGrids/(float)totalBombedGrids)*100.0f;
 		
 		// Format the hit rate (floor used deliberately)
 		hitRate = (float)((int)(hitRate*10.0f))/10.0f;
@@ -448,12 +448,12 @@ public class XGridManager
 			m_spriteList.Add( spriteBase );
 			
 			// Water surface
-			XSpriteWaterSurface spriteFire = new XSpriteWaterSurface( m_gameManager );
-			spriteFire.Create( gridInfo.m_gridPos );
-			spriteFire.SetSize( m_gridSize, m_gridSize );
-			spriteFire.SetPos( new Vector3(posX, posY) );
-			spriteFire.DoTransform();
-			m_spriteList.Add( spriteFire );
+			XSpriteWaterSurface spriteSurface = new XSpriteWaterSurface( m_gameManager );
+			spriteSurface.Create( gridInfo.m_gridPos );
+			spriteSurface.SetSize( m_gridSize, m_gridSize );
+			spriteSurface.SetPos( new Vector3(posX, posY) );
+			spriteSurface.DoTransform();
+			m_spriteList.Add( spriteSurface );
 			
 			// Radar sprite
 			XSpriteRadarGrid spriteRadarGrid = new XSpriteRadarGrid( m_gameManager );

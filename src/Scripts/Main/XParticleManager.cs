@@ -104,13 +104,13 @@ public class XParticleManager
 	{
 		float size = FindGridSize();
 		
-		XSpriteRingExplosion ing = new XSpriteRingExplosion(m_sceneManager);
-		ing.Create();
-		ing.SetSize(size, size);
-		ing.SetPos(pos);
-		ing.SetScale(1.8f);
-		ing.SetAlpha(0.8f);
-		AddParticle(ing);
+		XSpriteRingExplosion ring = new XSpriteRingExplosion(m_sceneManager);
+		ring.Create();
+		ring.SetSize(size, size);
+		ring.SetPos(pos);
+		ring.SetScale(1.8f);
+		ring.SetAlpha(0.8f);
+		AddParticle(ring);
 	}
 	
 	public void CreateBigExplosion(Vector2 pos)
@@ -159,11 +159,11 @@ public class XParticleManager
 		ring.SetPos(pos);
 		AddParticle(ring);
 		
-		XSpriteSonarDot sorked = new XSpriteSonarDot(m_sceneManager);
-		sorked.Create();
-		sorked.SetSize(size, size);
-		sorked.SetPos(pos);
-		AddParticle(sorked);
+		XSpriteSonarDot dot = new XSpriteSonarDot(m_sceneManager);
+		dot.Create();
+		dot.SetSize(size, size);
+		dot.SetPos(pos);
+		AddParticle(dot);
 	}
 
 	public void CreateCloud()

@@ -256,7 +256,7 @@ public class JSprite
 	public void SetScale(Vector2 scale)
 	{
 		m_scale = scale;
-		_UdpateSpriteScale();
+		_UpdateSpriteScale();
 	}
 
 	public void SetScale(float scale)
@@ -277,7 +277,7 @@ public class JSprite
 	public void SetScaleOffset(Vector2 scaleOffset)
 	{
 		m_scaleOffset = scaleOffset;
-		_UdpateSpriteScale();
+		_UpdateSpriteScale();
 	}
 
 	public void SetScaleOffset(float scaleOffset)
@@ -663,7 +663,7 @@ public class JSprite
 		m_sprite.lowerLeftUV = new Vector2(uvPosX, uvPosY);
 	}
 
-	private void _UdpateSpriteScale()
+	private void _UpdateSpriteScale()
 	{
 		float scaleX = m_scale.x * m_scaleOffset.x;
 		float scaleY = m_scale.y * m_scaleOffset.y;

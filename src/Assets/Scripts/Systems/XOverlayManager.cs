@@ -941,19 +941,19 @@ public class XOverlayManager
 		Vector2	fadePos				= m_spriteFade.GetPos();
 	
 		// 時間の割合で
-		float time1					= 0.0f;
+		float time					= 0.0f;
 		
 		// サブステートフェードアウト
 		if ( m_subState == SUBSTATE.FADEOUT_0 )
 		{
 			// 時間の割合で
-			time1					= m_subStateTime / FADEOUT_DURATION;
+			time					= m_subStateTime / FADEOUT_DURATION;
 			
 			// 補間してフェードの位置を出しましょう
-			fadePos.x				= JTools.InterpolatePower( 0.0f, -m_gameManager.ScreenSize.x, 2, time1 );
+			fadePos.x				= JTools.InterpolatePower( 0.0f, -m_gameManager.ScreenSize.x, 2, time );
 
 			// アルファを補間してフェードを出しましょう
-			float fadeAlpha			= JTools.InterpolateLinear( FADE_ALPHA, 0.0f, time1 );
+			float fadeAlpha			= JTools.InterpolateLinear( FADE_ALPHA, 0.0f, time );
 			m_spriteFade.SetAlpha( fadeAlpha );
 		}
 		
@@ -1057,7 +1057,7 @@ public class XOverlayManager
 		}
 		else if ( m_subState == SUBSTATE.FADEOUT_0 )
 		{
-			if ( time1 >= 1.0f )
+			if ( time >= 1.0f )
 			{
 				// サブステートをなしに設定しておく
 				SetSubState( SUBSTATE.NONE );
@@ -1209,33 +1209,33 @@ public class XOverlayManager
 		Vector2	fadePos				= m_spriteFade.GetPos();
 	
 		// 時間の割合で
-		float time1					= 0.0f;
+		float time					= 0.0f;
 		
 		// サブステートフェードイン
 		if ( m_subState == SUBSTATE.FADEIN_0 )
 		{
 			// 時間の割合で
-			time1					= m_subStateTime / FADEIN_DURATION;
+			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
 			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time1 );
+			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
-			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time1 );
+			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
 			m_spriteFade.SetAlpha( fadeAlpha );
 		}
 		// サブステートの退場フェードアウト
 		else if ( m_subState == SUBSTATE.FADEOUT_0 )
 		{
 			// 時間の割合で
-			time1					= m_subStateTime / FADEOUT_DURATION;
+			time					= m_subStateTime / FADEOUT_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			fadePos.x				= JTools.InterpolatePower( 0.0f, -m_gameManager.ScreenSize.x, 2, time1 );
+			fadePos.x				= JTools.InterpolatePower( 0.0f, -m_gameManager.ScreenSize.x, 2, time );
 
 			// アルファを補間してフェードを出しましょう
-			float fadeAlpha			= JTools.InterpolateLinear( FADE_ALPHA, 0.0f, time1 );
+			float fadeAlpha			= JTools.InterpolateLinear( FADE_ALPHA, 0.0f, time );
 			m_spriteFade.SetAlpha( fadeAlpha );
 		}
 		
@@ -1355,7 +1355,7 @@ public class XOverlayManager
 		// サブステートのフェードイン
 		if ( m_subState == SUBSTATE.FADEIN_0 )
 		{
-			if ( time1 >= 1.0f )
+			if ( time >= 1.0f )
 			{
 				// 完了のスタンプを非表示にする
 				m_spriteStampComplete.Show( false );
@@ -1389,7 +1389,7 @@ public class XOverlayManager
 		// サブステートフェードアウト
 		else if ( m_subState == SUBSTATE.FADEOUT_0 )
 		{
-			if ( time1 >= 1.0f )
+			if ( time >= 1.0f )
 			{
 				// サブステートをなしに設定しておく
 				SetSubState( SUBSTATE.NONE );
@@ -2720,33 +2720,33 @@ public class XOverlayManager
 		Vector2	fadePos				= m_spriteFade.GetPos();
 	
 		// 時間の割合で
-		float time1					= 0.0f;
+		float time					= 0.0f;
 		
 		// サブステートフェードイン
 		if ( m_subState == SUBSTATE.FADEIN_0 )
 		{
 			// 時間の割合で
-			time1					= m_subStateTime / FADEIN_DURATION;
+			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
 			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time1 );
+			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
-			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time1 );
+			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
 			m_spriteFade.SetAlpha( fadeAlpha );
 		}
 		// サブステートフェードアウト
 		else if ( m_subState == SUBSTATE.FADEOUT_0 )
 		{
 			// 時間の割合で
-			time1					= m_subStateTime / FADEOUT_DURATION;
+			time					= m_subStateTime / FADEOUT_DURATION;
 
 			// 補間してフェードの位置を出しましょう
-			fadePos.x				= JTools.InterpolatePower( 0.0f, -m_gameManager.ScreenSize.x, 2, time1 );
+			fadePos.x				= JTools.InterpolatePower( 0.0f, -m_gameManager.ScreenSize.x, 2, time );
 
 			// アルファを補間してフェードを出しましょう
-			float fadeAlpha			= JTools.InterpolateLinear( FADE_ALPHA, 0.0f, time1 );
+			float fadeAlpha			= JTools.InterpolateLinear( FADE_ALPHA, 0.0f, time );
 			m_spriteFade.SetAlpha( fadeAlpha );
 		}
 		
@@ -2809,7 +2809,7 @@ public class XOverlayManager
 		// サブステートのフェードイン
 		if ( m_subState == SUBSTATE.FADEIN_0 )
 		{
-			if ( time1 >= 1.0f )
+			if ( time >= 1.0f )
 			{
 				// サブステートをWAITに設定しておきます
 				SetSubState( SUBSTATE.WAIT_0 );
@@ -2829,7 +2829,7 @@ public class XOverlayManager
 		else if ( m_subState == SUBSTATE.FADEOUT_0 )
 		{
 			// 時間の割合で
-			if ( time1 >= 1.0f ) SetSubState( SUBSTATE.NONE ); // サブステートをなしに設定しておく
+			if ( time >= 1.0f ) SetSubState( SUBSTATE.NONE ); // サブステートをなしに設定しておく
 		}
 	}
 
@@ -4034,11 +4034,11 @@ public class XOverlayManager
 		m_layerOverlayAdRef.renderer.enabled = true;
 		
 		// 広告画像を設定します
-		int smurfAdIndex	= XGlobal.TotalGamesPlayed() / 3 % 2;
-		m_buttonAdScreen.SetUVFrameIndex( smurfAdIndex );
+		int adIndex	= XGlobal.TotalGamesPlayed() / 3 % 2;
+		m_buttonAdScreen.SetUVFrameIndex( adIndex );
 
 		// 広告リンクを取得する
-		if ( smurfAdIndex == 1 ) m_adLink = AD_LINK1;
+		if ( adIndex == 1 ) m_adLink = AD_LINK1;
 		else m_adLink = AD_LINK0;
 	}
 

@@ -82,11 +82,11 @@ public class JAudioManager
 
     public int AddAudio(TYPE type, string audioFile, bool bLoop = false)
 	{
-		JAudioSource audioSoruce = new JAudioSource(this);
-		if (audioSoruce.Create(type, audioFile, bLoop))
+		JAudioSource audioSource = new JAudioSource(this);
+		if (audioSource.Create(type, audioFile, bLoop))
 		{
 			int index = m_audioSourceList.Count;
-			m_audioSourceList.Add(audioSoruce);
+			m_audioSourceList.Add(audioSource);
 			m_audioClipNameDict[audioFile] = index;
 			return index;
 		}

@@ -52,7 +52,7 @@ public class JInput
 		get { return m_bTouch; }
 	}
 
-	public float TouchEplapsedTime
+	public float TouchElapsedTime
 	{
 		get { return m_touchElapsedTime; }
 	}
@@ -104,7 +104,7 @@ public class JInput
     
     public void Update(float deltaTime)
     {
-        UdpateTouch(deltaTime);
+        UpdateTouch(deltaTime);
     }
     
     public void SetEnable(bool bEnabled)
@@ -182,7 +182,7 @@ public class JInput
         m_tapDetectDistanceSq = tapDetectDistance * tapDetectDistance;
 	}
 
-	private void UdpateTouch(float deltaTime)
+	private void UpdateTouch(float deltaTime)
     {
         m_localTime += deltaTime;
         

@@ -87,21 +87,21 @@ public class XSpriteLogo : JSprite
 		}
 		else if(m_state == STATE.FADEIN)
 		{
-			float percentFadeinFlow = m_stateTime / 0.25f;
+			float percentFadein = m_stateTime / 0.25f;
 
 			// Alpha : 0 -> 1
-			float alpha = JTools.InterpolatePowerInv(0.0f, 1.0f, 2, percentFadeinFlow);
+			float alpha = JTools.InterpolatePowerInv(0.0f, 1.0f, 2, percentFadein);
 			SetAlpha(alpha);
 
 			// ScaleX : 20 - > 1
-			float scaleX = JTools.InterpolatePower(20.0f, 1.0f, 2, percentFadeinFlow);
+			float scaleX = JTools.InterpolatePower(20.0f, 1.0f, 2, percentFadein);
 			SetScaleX(scaleX);
 
 			// ScaleY : 0.05 -> 1
-			float scaleY = JTools.InterpolatePower(0.05f, 1.0f, 3, percentFadeinFlow);
+			float scaleY = JTools.InterpolatePower(0.05f, 1.0f, 3, percentFadein);
 			SetScaleY(scaleY);
 
-			if(percentFadeinFlow >= 1.0f)
+			if(percentFadein >= 1.0f)
 			{
 				// Voice
 				m_sceneManagerRef.AudioManager.Play("Sound/ZalnonixLogoVoice");
