@@ -1260,8 +1260,7 @@ public class XGameManager : JSceneManager
 					}
 				}else{
 					//Make sure other grids that are not neighbor to the previous highlighted grid
-					int otherGrid = 0;
-					otherGrid = m_gridManager.ConvertGridPosToIndex( gridPosX - 1, gridPosY );
+					int otherGrid = m_gridManager.ConvertGridPosToIndex( gridPosX - 1, gridPosY );
 					if( otherGrid >= 0 && m_gridManager.GetGridInfoAt( otherGrid ).Highlighted ) {
 						continue;
 					}

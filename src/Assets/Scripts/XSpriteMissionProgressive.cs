@@ -28,7 +28,7 @@ public class XSpriteMissionProgressive : JSprite
 			gap = JTools.MinF(40.0f, 580.0f / (numDots - 1));
 		}
 		
-		float progressiveSizeX = gap * (float)(numDots - 1);
+		float progressiveSizeX = gap * (numDots - 1);
 
 		SetUVPos(417, 480); // Progress line
 		SetUVSize(30, 32);

@@ -50,7 +50,7 @@ public class XSpriteGameBG : JSprite {
         base.Create();
         SetPos( 0.0f, 0.0f );
         SetSize( m_sceneManagerRef.ScreenSize.x, m_sceneManagerRef.ScreenSize.y );
-        SetUVSize( (int)(m_sceneManagerRef.ScreenSize.x / 1.0f), (int)(m_sceneManagerRef.ScreenSize.y / 1.0f) );
+        SetUVSize( (int)m_sceneManagerRef.ScreenSize.x, (int)m_sceneManagerRef.ScreenSize.y );
         ShiftUVOffset( 0.0f, 32.0f );
     }
 

@@ -412,8 +412,8 @@ public class XShip {
                 center.x += gridInfo.m_worldPosCenter.x;
                 center.y += gridInfo.m_worldPosCenter.y;
             }
-            center.x /= (float)m_occupiedOffsetList.Count;
-            center.y /= (float)m_occupiedOffsetList.Count;
+            center.x /= m_occupiedOffsetList.Count;
+            center.y /= m_occupiedOffsetList.Count;
         }
         return center;
     }

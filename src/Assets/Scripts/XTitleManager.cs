@@ -143,7 +143,7 @@ public class XTitleManager : JSceneManager {
 
 	private void StateEnter_FadeOut() {
 		m_fadeManager.StartFadeOut( 0 );
-		JSceneManager.m_audioManager.StartFadeOut( JAudioManager.TYPE.MUSIC, 0.4f );
+		AudioManager.StartFadeOut( JAudioManager.TYPE.MUSIC, 0.4f );
 	}
 	private void StateExit_FadeOut() {
 	}

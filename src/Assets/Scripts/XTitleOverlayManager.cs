@@ -366,9 +366,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 		}
 		else if ( m_subState == SUBSTATE.FADEOUT_0 )
 		{
@@ -526,9 +524,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );
@@ -697,9 +693,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );
@@ -714,10 +708,8 @@ public class XTitleOverlayManager {
 			m_spriteFade.SetAlpha( alpha );
 		}
 		
-		float textY = 0;
-		float buttonY = 0;
-		
-		textY = 110;	buttonY = -27;
+		float textY = 110;
+		float buttonY = -27;
 		
 		m_spriteTextSettings.SetPos( screenPos );
 		m_spriteTextSettings.ShiftPosY( textY );
@@ -862,9 +854,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );
@@ -963,9 +953,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );
@@ -1104,9 +1092,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );
@@ -1258,9 +1244,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );
@@ -1356,9 +1340,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );
@@ -1470,9 +1452,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );
@@ -1604,9 +1584,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );
@@ -1736,9 +1714,7 @@ public class XTitleOverlayManager {
 		{
 			fadeRate = m_subStateTime / FADEIN_DURATION;
 			
-			Vector2	screenSize = m_titleManager.ScreenSize;
-			
-			screenPos.x = JTools.InterpolatePowerInv( screenSize.x, 0, 2, fadeRate );
+			screenPos.x = JTools.InterpolatePowerInv( m_titleManager.ScreenSize.x, 0, 2, fadeRate );
 			
 			float alpha = JTools.InterpolateLinear( 0, FADE_ALPHA, fadeRate );
 			m_spriteFade.SetAlpha( alpha );

@@ -374,7 +374,7 @@ public class XGridManager
 		float hitRate = ((float)totalHitGrids/(float)totalBombedGrids)*100.0f;
 		
 		// Format the hit rate (floor used deliberately)
-		hitRate = (float)((int)(hitRate*10.0f))/10.0f;
+		hitRate = (int)(hitRate*10.0f)/10.0f;
 		
 		return hitRate;
 	}
@@ -401,8 +401,8 @@ public class XGridManager
 		
 		int sizeHalf = m_gridSize/2;
 		
-		int totalGridSizeX = m_gridSize * (int)m_gridNum.x;
-		int totalGridSizeY = m_gridSize * (int)m_gridNum.y;
+		int totalGridSizeX = m_gridSize * m_gridNum.x;
+		int totalGridSizeY = m_gridSize * m_gridNum.y;
 		
 		// Determine scene graphics placement
 		// Starting position for the left/top edge
@@ -418,7 +418,7 @@ public class XGridManager
 				
 				// Create grid info
 				XGridInfo gridInfo		= new XGridInfo( m_gameManager );
-				gridInfo.m_gridPos		= new JIntVector2( (int)i, (int)j );
+				gridInfo.m_gridPos		= new JIntVector2( i, j );
 				
 				gridInfo.m_worldPosCenter = new Vector2( gridCenterPosX, gridCenterPosY );
 				gridInfo.m_worldPos0	= new Vector2( gridCenterPosX-sizeHalf, gridCenterPosY-sizeHalf );
@@ -621,8 +621,8 @@ public class XGridManager
 			    	
 			    	// Random position
 					ship.Horizontal		= JTools.RandomB();
-					randPosX 			= JTools.RandomI( 0, (int)m_gridNum.x - (ship.GetShipSizeX()-1));
-					randPosY			= JTools.RandomI( 0, (int)m_gridNum.y - (ship.GetShipSizeY()-1));
+					randPosX 			= JTools.RandomI( 0, m_gridNum.x - (ship.GetShipSizeX()-1));
+					randPosY			= JTools.RandomI( 0, m_gridNum.y - (ship.GetShipSizeY()-1));
 					
 					ship.PivotGridPos	= new JIntVector2( randPosX, randPosY );
 					

@@ -339,8 +339,7 @@ public class XSpriteCloud : JSprite
 		
 		m_outsidePosY = m_sceneManagerRef.ScreenSize.y*0.5f + GetScaledSize().y*0.5f;
 		{
-			Vector2 screenSize = m_sceneManagerRef.ScreenSize;
-			float randPosX = JTools.RandomF(-screenSize.x*0.5f, m_sceneManagerRef.ScreenSize.x*0.5f);
+			float randPosX = JTools.RandomF(-m_sceneManagerRef.ScreenSize.x*0.5f, m_sceneManagerRef.ScreenSize.x*0.5f);
 			SetPos(randPosX, m_outsidePosY);
 		}
 	}

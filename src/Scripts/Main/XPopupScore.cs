@@ -499,7 +499,7 @@ public class XPopupScore
 	
 	
 	private const	float		PERFECT_FADEIN_DURATION = 0.3f;
-	private const	float		PERFECT_FADEOUT_DURATION = 0.48000002f;
+	private const	float		PERFECT_FADEOUT_DURATION = FADEOUT_DURATION * 1.2f;
 	
 	private const	float		PERFECT_WAIT_DURATION = 0.36f;
 

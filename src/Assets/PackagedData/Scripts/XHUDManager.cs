@@ -313,7 +313,7 @@ public class XHUDManager
 				m_bombIconList[i].Selected = false;
 				
 				// adjust
-				float offsetX = (float)XSpriteBombIcon.SizeX * 0.5f;
+				float offsetX = XSpriteBombIcon.SizeX * 0.5f;
 				if(i < (int)m_selectedBombType)
 				{
 					m_bombIconList[i].TargetPosOffsetX = -offsetX;
@@ -379,7 +379,7 @@ public class XHUDManager
 	// privates
 	private Vector2 GetBombIconReferencePos()
 	{
-		float posX = (float)XSpriteBombIcon.SizeX * 0.5f - (float)XSpriteBombIcon.SizeX * (float)XBOMB_TYPE.MAX * 0.5f;
+		float posX = XSpriteBombIcon.SizeX * 0.5f - XSpriteBombIcon.SizeX * (float)XBOMB_TYPE.MAX * 0.5f;
 		return new Vector2(posX, POSY_BOMBICON);
 	}
 	
@@ -467,7 +467,7 @@ public class XHUDManager
 		m_numDispScore.SetPos(spriteScore.GetPos());
 		m_numDispScore.ShiftPosX(spriteScore.GetScaledSize().x + 4.0f);
 		m_numDispScore.SetRollingParams(2.0f, 25);
-		m_numDispScore.SetNumber((long)XGlobal.Score);
+		m_numDispScore.SetNumber(XGlobal.Score);
 		m_numDispScore.DoUpdateDisplay();
 		
 		// level 
@@ -502,7 +502,7 @@ public class XHUDManager
 		{
 			if(m_bombCount[i] > 0)
 			{
-				float posX = GetBombIconReferencePos().x + (float)(count * XSpriteBombIcon.SizeX);
+				float posX = GetBombIconReferencePos().x + count * XSpriteBombIcon.SizeX;
 				if(m_bombIconList[i].IsShown() == false)
 				{
 					m_bombIconList[i].SetPosX(posX);

@@ -1218,8 +1218,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -1654,8 +1653,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -1999,8 +1997,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -2281,8 +2278,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -2513,8 +2509,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -2729,8 +2724,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -2967,8 +2961,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -3149,8 +3142,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -3313,8 +3305,7 @@ public class XOverlayManager
 				time					= m_subStateTime / FADEIN_DURATION;
 			
 				// 補間してフェードの位置を出しましょう
-				Vector2 temp			= m_gameManager.ScreenSize;
-				fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+				fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 				
 				// アルファを補間してフェードを出しましょう
 				float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -3492,8 +3483,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 		
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -3859,8 +3849,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );
@@ -4082,8 +4071,7 @@ public class XOverlayManager
 			time					= m_subStateTime / FADEIN_DURATION;
 		
 			// 補間してフェードの位置を出しましょう
-			Vector2 temp			= m_gameManager.ScreenSize;
-			fadePos.x				= JTools.InterpolatePowerInv( temp.x, 0.0f, 2, time );
+			fadePos.x				= JTools.InterpolatePowerInv( m_gameManager.ScreenSize.x, 0.0f, 2, time );
 			
 			// アルファを補間してフェードを出しましょう
 			float fadeAlpha			= JTools.InterpolateLinear( 0.0f, FADE_ALPHA, time );

@@ -20,7 +20,7 @@ public class JRollNumberDisplay : JNumberDisplay
 		{
 			if (m_bEnableRolling)
 			{
-				m_rollingCurrent = JTools.TranslateSmoothD(m_rollingCurrent, (double)(m_numberTarget), m_rollingSpeed, m_rollingMinDelta, deltaTime);
+				m_rollingCurrent = JTools.TranslateSmoothD(m_rollingCurrent, m_numberTarget, m_rollingSpeed, m_rollingMinDelta, deltaTime);
 				m_number = (long)(m_rollingCurrent + 0.5);
 			}
 			else

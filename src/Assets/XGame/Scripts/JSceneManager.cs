@@ -205,10 +205,9 @@ public class JSceneManager : MonoBehaviour
 
 	public void DebugOutput(string text)
 	{
-        string output = text;
 		if (m_debugOutputGUI != null)
 		{
-			m_debugOutputGUI.text = string.Format("{0}{1}\n", m_debugOutputGUI.text, output);
+			m_debugOutputGUI.text = string.Format("{0}{1}\n", m_debugOutputGUI.text, text);
 			m_debugOutputLineCount++;
 			if (m_debugOutputLineCount > NUM_DEBUGOUTPUTLINES)
 			{
@@ -217,7 +216,7 @@ public class JSceneManager : MonoBehaviour
 				m_debugOutputLineCount--;
 			}
 		}
-		JTools.Log (output);
+		JTools.Log (text);
 	}
 
 	protected virtual void StateEnter()
