@@ -851,7 +851,7 @@ public class XGameManager : JSceneManager
 		if( bDone ) {
 			//Only if not remove ads purchased, and after 3 games, show mandatory ad
 			if( XGlobal.m_bRemoveAdsPurchased == false &&
-				XGlobal.TotalGamesPlayed() % 3 == 0 )
+				XGlobal.TotalGamesPlayed() % XGlobal.AD_FREQUENCY == 0 )
 			{
 				SetState( STATE.MYOWN_AD );
 			}else{
@@ -1373,7 +1373,7 @@ public class XGameManager : JSceneManager
 	
 	int FindRankForNumShipSunk( int numShipSunk )
 	{
-		for(int i=13; i>=0; i--) {
+		for(int i=XGlobal.NUM_RANKS-1; i>=0; i--) {
 			if( numShipSunk >= XGlobal.GetRankNumShipsRequired( i ) ) {
 				return i;
 			}
@@ -1382,7 +1382,7 @@ public class XGameManager : JSceneManager
 	}
 	int FindUnlockedWorld()
 	{
-		for(int i=1; i<3; i++) {
+		for(int i=1; i<XGlobal.NUM_WORLDS; i++) {
 			if( XGlobal.m_worldUnlocked[i] == 0 ) {
 				if( XGlobal.m_medalAwarded[i-1] == 1 ||
 					XGlobal.m_rank >= XGlobal.GetWorldInfo( i ).GetUnlockRank() )

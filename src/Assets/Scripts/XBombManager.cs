@@ -13,7 +13,7 @@ public class XBombManager
     bool m_bSubmarineFound;
     XBOMB_TYPE m_bombType = XBOMB_TYPE.NONE;
                                         //NORMAL,BIG,SUPER,MEGA,GIGA,LINE,SCATTER,RADAR,NONE
-    int[] m_bombAudio = new int[8];
+    int[] m_bombAudio = new int[(int)XBOMB_TYPE.MAX];
 
 
     //===================================================================================================================

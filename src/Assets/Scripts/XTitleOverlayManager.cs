@@ -81,9 +81,9 @@ public class XTitleOverlayManager {
 	
 	JSprite m_spriteFade;
 	
-	JSpriteButton[] m_buttonWorldList = new JSpriteButton[ 3 ];
-	JSprite[] m_spriteMedalList = new JSprite[ 3 ];
-	JSprite[] m_spriteLockList = new JSprite[ 3 ];
+	JSpriteButton[] m_buttonWorldList = new JSpriteButton[ XGlobal.NUM_WORLDS ];
+	JSprite[] m_spriteMedalList = new JSprite[ XGlobal.NUM_WORLDS ];
+	JSprite[] m_spriteLockList = new JSprite[ XGlobal.NUM_WORLDS ];
 	
 	XSpriteButtonPlay m_buttonPlay;
 	XSpriteButtonStats m_buttonStats;
@@ -234,12 +234,12 @@ public class XTitleOverlayManager {
 		
 		m_spriteProgressBar.Destroy();		m_spriteProgressBar = null;
 		
-		for(int i=0; i<3; i++)
+		for(int i=0; i<XGlobal.NUM_WORLDS; i++)
 		{
 			m_buttonWorldList[i].Destroy();		m_buttonWorldList[i] = null;
 		}
 		
-		for(int i=0; i<3; i++)
+		for(int i=0; i<XGlobal.NUM_WORLDS; i++)
 		{
 			m_spriteMedalList[i].Destroy();		m_spriteMedalList[i] = null;
 			m_spriteLockList[i].Destroy();		m_spriteLockList[i] = null;
@@ -469,7 +469,7 @@ public class XTitleOverlayManager {
 	{
 		m_result = RESULT.NONE;
 		
-		for(int i=0; i<3; i++)
+		for(int i=0; i<XGlobal.NUM_WORLDS; i++)
 		{
 			int textIdx0 = (i*2);
 			int textIdx1 = (i*2) + 1;
@@ -502,7 +502,7 @@ public class XTitleOverlayManager {
 		m_spriteTextSelect.Show( false );
 		m_buttonBack.Show( false );
 		
-		for(int i=0; i<3; i++)
+		for(int i=0; i<XGlobal.NUM_WORLDS; i++)
 		{
 			m_buttonWorldList[i].Show( false );
 			m_spriteMedalList[i].Show( false );
@@ -544,7 +544,7 @@ public class XTitleOverlayManager {
 		m_spriteTextSelect.Show( true );
 		m_spriteTextSelect.Update( deltaTime );
 		
-		for(int i=0; i<3; i++)
+		for(int i=0; i<XGlobal.NUM_WORLDS; i++)
 		{
 			m_buttonWorldList[i].SetPos( screenPos );
 			m_buttonWorldList[i].ShiftPosY( 184 - 191 * i );
@@ -612,7 +612,7 @@ public class XTitleOverlayManager {
 			}
 			else
 			{
-				for(int i=0; i<3; i++)
+				for(int i=0; i<XGlobal.NUM_WORLDS; i++)
 				{
 					if ( m_buttonWorldList[i].IsClicked() )
 					{
@@ -1789,7 +1789,7 @@ public class XTitleOverlayManager {
 		m_spriteFade.Create("SpriteManager_OverlayFade");
 		m_spriteFade.SetPixelPerfect( false );
 		
-		m_spriteFade.SetSize( m_titleManager.ScreenSize.x, m_titleManager.ScreenSize.x / 0.6666667f );
+		m_spriteFade.SetSize( m_titleManager.ScreenSize.x, m_titleManager.ScreenSize.x / JSceneManager.ASPECTRATIO_MAX );
 		
 		m_spriteFade.SetAlpha( 0 );
 		m_spriteFade.SetPosY( 0 );
@@ -1869,61 +1869,61 @@ public class XTitleOverlayManager {
 		
 		m_buttonTextRanking = new XSpriteButtonText( m_titleManager );
 		m_buttonTextRanking.Create( 0,   512 );
-		m_buttonTextRanking.SetPosOffsetY( -90 );
+		m_buttonTextRanking.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextRanking.Show( false );
 		
 		m_buttonTextSettings = new XSpriteButtonText( m_titleManager );
 		m_buttonTextSettings.Create( 0,   544 );
-		m_buttonTextSettings.SetPosOffsetY( -90 );
+		m_buttonTextSettings.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextSettings.Show( false );
 		
 		m_buttonTextAbout = new XSpriteButtonText( m_titleManager );
 		m_buttonTextAbout.Create( 0,   576 );
-		m_buttonTextAbout.SetPosOffsetY( -90 );
+		m_buttonTextAbout.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextAbout.Show( false );
 		
 		m_buttonTextSound = new XSpriteButtonText( m_titleManager );
 		m_buttonTextSound.Create( 0,   608 );
-		m_buttonTextSound.SetPosOffsetY( -90 );
+		m_buttonTextSound.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextSound.Show( false );
 		
 		m_buttonTextMusic = new XSpriteButtonText( m_titleManager );
 		m_buttonTextMusic.Create( 0,   640 );
-		m_buttonTextMusic.SetPosOffsetY( -90 );
+		m_buttonTextMusic.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextMusic.Show( false );
 		
 		m_buttonTextReset = new XSpriteButtonText( m_titleManager );
 		m_buttonTextReset.Create( 0,   672 );
-		m_buttonTextReset.SetPosOffsetY( -90 );
+		m_buttonTextReset.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextReset.Show( false );
 		
 		m_buttonTextRemoveAds = new XSpriteButtonText( m_titleManager );
 		m_buttonTextRemoveAds.CreateEx( "SpriteManager_Misc", 0, 832 );
-		m_buttonTextRemoveAds.SetPosOffsetY( -90 );
+		m_buttonTextRemoveAds.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextRemoveAds.Show( false );
 		
 		m_buttonTextRestoreIAP = new XSpriteButtonText( m_titleManager );
 		m_buttonTextRestoreIAP.CreateEx( "SpriteManager_Misc", 0, 864 );
 		m_buttonTextRestoreIAP.SetSize( 224, 32 );
 		m_buttonTextRestoreIAP.SetUVSize( 224, 32 );
-		m_buttonTextRestoreIAP.SetPosOffsetY( -90 );
+		m_buttonTextRestoreIAP.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextRestoreIAP.Show( false );
 		
 		m_buttonTextMoreGames = new XSpriteButtonText( m_titleManager );
 		m_buttonTextMoreGames.Create( 800, 832 );
-		m_buttonTextMoreGames.SetPosOffsetY( -90 );
+		m_buttonTextMoreGames.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextMoreGames.Show( false );
 		
 		m_buttonTextWebsite = new XSpriteButtonText( m_titleManager );
 		m_buttonTextWebsite.Create( 352, 544 );
-		m_buttonTextWebsite.SetPosOffsetY( -90 );
+		m_buttonTextWebsite.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextWebsite.Show( false );
 		
 		m_buttonTextFacebook = new XSpriteButtonText( m_titleManager );
 		m_buttonTextFacebook.Create( 800, 864 );
 		m_buttonTextFacebook.SetSize( 128, 32 );
 		m_buttonTextFacebook.SetUVSize( 128, 32 );
-		m_buttonTextFacebook.SetPosOffsetY( -90 );
+		m_buttonTextFacebook.SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 		m_buttonTextFacebook.Show( false );
 		
 		
@@ -2014,7 +2014,7 @@ public class XTitleOverlayManager {
 		//............
 		// WORLDS
 	
-		for(int i=0; i<3; i++)
+		for(int i=0; i<XGlobal.NUM_WORLDS; i++)
 		{
 			m_buttonWorldList[i] = new JSpriteButton( m_titleManager );
 			m_buttonWorldList[i].Create("SpriteManager_OverlayHUD");
@@ -2030,7 +2030,7 @@ public class XTitleOverlayManager {
 			m_buttonWorldList[i].Show ( false );
 		}
 		
-		for(int i=0; i<3; i++)
+		for(int i=0; i<XGlobal.NUM_WORLDS; i++)
 		{
 			m_spriteMedalList[i] = new JSprite( m_titleManager );
 			m_spriteMedalList[i].Create("SpriteManager_OverlayHUD");
@@ -2041,7 +2041,7 @@ public class XTitleOverlayManager {
 			m_spriteMedalList[i].Show ( false );
 		}
 		
-		for(int i=0; i<3; i++)
+		for(int i=0; i<XGlobal.NUM_WORLDS; i++)
 		{
 			m_spriteLockList[i] = new JSprite( m_titleManager );
 			m_spriteLockList[i].Create("SpriteManager_OverlayHUD");
@@ -2065,7 +2065,7 @@ public class XTitleOverlayManager {
 			
 			m_buttonTextRankingList[i] = new XSpriteButtonText( m_titleManager );
 			m_buttonTextRankingList[i].Create( 192, 448 + 32*i );
-			m_buttonTextRankingList[i].SetPosOffsetY( -90 );
+			m_buttonTextRankingList[i].SetPosOffsetY( -ROUNDBUTTONTEXT_OFFSET );
 			m_buttonTextRankingList[i].Show( false );
 		}
 		

@@ -21,7 +21,7 @@ public class XGridManager
 	private int					m_gridSize;
 	private List<XGridInfo>		m_gridInfoList	= new List<XGridInfo>();
 	private List<XShip>			m_shipList		= new List<XShip>();
-	private int[]				m_shipCreatedCount = new int[6];
+	private int[]				m_shipCreatedCount = new int[(int)XSHIP_TYPE.MAX];
 	private List<XPopupScore>	m_popupScoreList = new List<XPopupScore>();
 	
 	// Highlight flashing
@@ -96,7 +96,7 @@ public class XGridManager
 		m_gridInfoList.Clear();
 		
 		// Reset
-		for( int i = 0; i < 6; i ++ )
+		for( int i = 0; i < (int)XSHIP_TYPE.MAX; i ++ )
 		{
 			m_shipCreatedCount[i] = 0;
 		}
@@ -397,7 +397,7 @@ public class XGridManager
 		
 		m_gridNum.x	= gridNumX;
 		m_gridNum.y = gridNumY;
-		m_gridSize	= (int)(62.0f * m_gridScale + 0.5f);
+		m_gridSize	= (int)(XGlobal.SIZE_GRID * m_gridScale + 0.5f);
 		
 		int sizeHalf = m_gridSize/2;
 		
@@ -407,7 +407,7 @@ public class XGridManager
 		// Determine scene graphics placement
 		// Starting position for the left/top edge
 		int startingPosX = -(totalGridSizeX/2) + sizeHalf;
-		int startingPosY = -(totalGridSizeY/2) + sizeHalf + -40;
+		int startingPosY = -(totalGridSizeY/2) + sizeHalf + (int)XGlobal.POSY_GRID_CENTER;
 		
 		for( int j = 0; j < m_gridNum.y; j ++ )
 		{
@@ -591,7 +591,7 @@ public class XGridManager
 	private void BuildShipSprites( int[] levelShipCount, XBOSS_TYPE bossType )
 	{
 		// Iterate backwards (to sort ship num descending order)
-		for( int k = 6-1; k >= 0; k -- )
+		for( int k = (int)XSHIP_TYPE.MAX-1; k >= 0; k -- )
     	{
 			for( int i = 0; i < levelShipCount[k]; i ++ )
 			{

@@ -199,7 +199,7 @@ public class XParticleManager
 			return (m_sceneManager as XGameManager).GridManager.GridSize;
 		}
 		
-		return 62f;
+		return XGlobal.SIZE_GRID;
 	}
 
 	

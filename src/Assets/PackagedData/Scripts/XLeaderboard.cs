@@ -6,7 +6,7 @@ public class XLeaderboard
 	private bool m_bInitialized = false;
 	private JSceneManager m_sceneManagerRef;
 	private string m_leaderboardId_Total;
-	private string[] m_leaderboardId_World = new string[3];
+	private string[] m_leaderboardId_World = new string[XGlobal.NUM_WORLDS];
 	
 	//--------------------------------------------
 	// Main
@@ -51,7 +51,7 @@ public class XLeaderboard
 	public void DoSubmitScore_Total(int scoreTotal)
 	{
 		Log("DoSubmitScore_Total: " + scoreTotal.ToString());
-		if(IsAuthenticated() && scoreTotal >= 0 && scoreTotal <= 999999)
+		if(IsAuthenticated() && scoreTotal >= 0 && scoreTotal <= XGlobal.MAX_SCORE)
 		{
 			PlayGameServices.submitScore(m_leaderboardId_Total, scoreTotal);
 		}
@@ -60,7 +60,7 @@ public class XLeaderboard
 	public void DoSubmitScore_World(int world, int score)
 	{
 		Log("DoSubmitScore_World: " + world.ToString() + ", " + score.ToString());
-		if(IsAuthenticated() && score >= 0 && score <= 999999)
+		if(IsAuthenticated() && score >= 0 && score <= XGlobal.MAX_SCORE)
 		{
 			PlayGameServices.submitScore(m_leaderboardId_World[world], score);
 		}

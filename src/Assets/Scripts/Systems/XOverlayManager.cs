@@ -282,7 +282,7 @@ public class XOverlayManager
 	private XSpriteTutorialBubble[] m_spriteTutorialBubbles = new XSpriteTutorialBubble[NUM_TUTORIALBUBBLES];
 
 	// メダル
-	private XSpriteMedal[] m_spriteMedalList = new XSpriteMedal[3];
+	private XSpriteMedal[] m_spriteMedalList = new XSpriteMedal[XGlobal.NUM_WORLDS];
 
 
 	// テストボタンスプライト
@@ -596,7 +596,7 @@ public class XOverlayManager
 		
 		// メダルを破棄
 		int m;
-		for ( m = 0; m < 3; m++ )
+		for ( m = 0; m < XGlobal.NUM_WORLDS; m++ )
 		{
 			m_spriteMedalList[m].Destroy();
 			m_spriteMedalList[m] = null;
@@ -902,7 +902,7 @@ public class XOverlayManager
 		
 		// メダルスプライトリストを非表示にする
 		int a;
-		for ( a = 0; a < 3; a++ )
+		for ( a = 0; a < XGlobal.NUM_WORLDS; a++ )
 		{
 			m_spriteMedalList[a].Show( false );
 		}
@@ -2669,7 +2669,7 @@ public class XOverlayManager
 	 */
 	private void	StateExit_Award()
 	{
-		int medalBonusType		= (int)( XBOMB_TYPE.RADAR );
+		int medalBonusType		= (int)XGlobal.MEDAL_BONUS_BOMB;
 	
 		// 受賞表示を非表示にする
 		m_spriteTextAward.Show( false );
@@ -2709,7 +2709,7 @@ public class XOverlayManager
 	 */
 	private void	StateUpdate_Award( float deltaTime )
 	{
-		int medalBonusType		= (int)( XBOMB_TYPE.RADAR );
+		int medalBonusType		= (int)XGlobal.MEDAL_BONUS_BOMB;
 	
 		// デフォルトのフェード画面の位置
 		Vector2	fadePos				= m_spriteFade.GetPos();
@@ -2913,7 +2913,7 @@ public class XOverlayManager
 		
 		// メダルを非表示にする
 		int a;
-		for ( a = 0; a < 3; a++ )
+		for ( a = 0; a < XGlobal.NUM_WORLDS; a++ )
 		{
 			m_spriteMedalList[a].Show( false );
 		}
@@ -4023,7 +4023,7 @@ public class XOverlayManager
 		m_layerOverlayAdRef.renderer.enabled = true;
 		
 		// 広告画像を設定します
-		int adIndex	= XGlobal.TotalGamesPlayed() / 3 % 2;
+		int adIndex	= XGlobal.TotalGamesPlayed() / XGlobal.AD_FREQUENCY % 2;
 		m_buttonAdScreen.SetUVFrameIndex( adIndex );
 
 		// 広告リンクを取得する
@@ -4475,7 +4475,7 @@ public class XOverlayManager
 		m_spriteFade				= new JSprite( m_gameManager );
 		m_spriteFade.Create( "SpriteManager_OverlayFade" );
 		m_spriteFade.SetPixelPerfect( false );
-		m_spriteFade.SetSize( m_gameManager.ScreenSize.x, m_gameManager.ScreenSize.x / 0.6666667f );
+		m_spriteFade.SetSize( m_gameManager.ScreenSize.x, m_gameManager.ScreenSize.x / JSceneManager.ASPECTRATIO_MAX );
 		m_spriteFade.SetAlpha( 0.0f );
 		m_spriteFade.SetPosY( -40.0f );
 		
@@ -4861,7 +4861,7 @@ public class XOverlayManager
 		
 		// メダルのスプライトリストを処理する
 		int l;
-		for ( l = 0; l < 3; l++ )
+		for ( l = 0; l < XGlobal.NUM_WORLDS; l++ )
 		{
 			m_spriteMedalList[l]				= new XSpriteMedal( m_gameManager );
 			m_spriteMedalList[l].Create();
@@ -5105,18 +5105,18 @@ public class XOverlayManager
 		float displayWidth		= 0.0f;
 
 		// ダーティクラウド
-		int a					= (int)XBOMB_TYPE.RADAR;
+		int medalBonusType		= (int)XGlobal.MEDAL_BONUS_BOMB;
 		
 		// 武器のスプライトの横幅を足す
-		displayWidth			+= m_spriteBombList[a].VisualWidth;
+		displayWidth			+= m_spriteBombList[medalBonusType].VisualWidth;
 			
 		// ボムアイコンのマージンを追加する
 		displayWidth			+= BOMBICON_MARGIN;
 
 		// 中央寄せ表示対策としてNumberを更新して横幅を調べて足す
-		m_numDispBombList[a].SetNumber( 1 );
-		m_numDispBombList[a].DoUpdateDisplay();
-		displayWidth			+= m_numDispBombList[a].GetDisplayWidth();
+		m_numDispBombList[medalBonusType].SetNumber( 1 );
+		m_numDispBombList[medalBonusType].DoUpdateDisplay();
+		displayWidth			+= m_numDispBombList[medalBonusType].GetDisplayWidth();
 		
 		return displayWidth;
 	}
