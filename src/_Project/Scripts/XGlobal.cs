@@ -164,8 +164,6 @@ public static class XGlobal
 	{
 		m_bTutorial = 1;
 		m_rank = 0;
-		unchecked
-		{
 		for (int ii=0;ii<NUM_WORLDS;ii++)
 		{
 			m_highScore[ii] = 0;
@@ -175,7 +173,6 @@ public static class XGlobal
 			m_highestLevelReached[ii] = -1;
 			m_medalAwarded[ii] = 0;
 			m_worldUnlocked[ii] = 0;
-		}
 		}
 		m_worldUnlocked[0] = 1;
 	}
@@ -211,8 +208,6 @@ public static class XGlobal
 		m_rank = PlayerPrefs.GetInt("Rank", 0);
 		bOutOfLimit |= OutOfLimit(m_bTutorial, 0, 1);
 		bOutOfLimit |= OutOfLimit(m_rank, 0, NUM_RANKS-1);
-		unchecked
-		{
 		for (int ii=0;ii<NUM_WORLDS;ii++)
 		{
 			m_highScore[ii] = PlayerPrefs.GetInt(string.Format("HighScore[{0}]", ii), 0);
@@ -230,7 +225,6 @@ public static class XGlobal
 			bOutOfLimit |= OutOfLimit(m_highestLevelReached[ii], -1, GetWorldInfo(ii).GetNumLevel()-1);
 			bOutOfLimit |= OutOfLimit(m_medalAwarded[ii], 0, 1);
 			bOutOfLimit |= OutOfLimit(m_worldUnlocked[ii], 0, 1);
-		}
 		}
 		// Make sure this is unlocked (main game)
 		m_worldUnlocked[0] = 1;
@@ -376,8 +370,6 @@ public static class XGlobal
 	// Get total high score
 	public static int TotalHighScore()
 	{
-		unchecked
-		{
 		int score = 0;
 		for (int ii=0;ii<NUM_WORLDS;ii++)
 		{
@@ -385,14 +377,11 @@ public static class XGlobal
 		}
 
 		return score;
-		}
 	}
 
 	// Get total number of games played
 	public static int TotalGamesPlayed()
 	{
-		unchecked
-		{
 		int count = 0;
 		for (int ii=0;ii<NUM_WORLDS;ii++)
 		{
@@ -400,14 +389,11 @@ public static class XGlobal
 		}
 
 		return count;
-		}
 	}
 
 	// Get total number of ships sunk
 	public static int TotalShipsSunk()
 	{
-		unchecked
-		{
 		int count = 0;
 		for (int ii=0;ii<NUM_WORLDS;ii++)
 		{
@@ -415,14 +401,11 @@ public static class XGlobal
 		}
 
 		return count;
-		}
 	}
 
 	// Get number of medals
 	public static int NumMedals()
 	{
-		unchecked
-		{
 		int count = 0;
 		for (int ii=0;ii<NUM_WORLDS;ii++)
 		{
@@ -433,7 +416,6 @@ public static class XGlobal
 		}
 
 		return count;
-		}
 	}
 
 	// Incremnet the number of games played
